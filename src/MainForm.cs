@@ -261,10 +261,9 @@ public sealed partial class MainForm : Form
             }
             this.cboDevice.Items.Add("...");
             this.lblFoundBackup.Text = "iPhone Backup Extractor did not automatically find every backup from your computer?" + Environment.NewLine + "Found " + TextConvert.la((long) (this.cboDevice.Items.Count - 1)) + " on this computer.";
-            // The link area starts after the fixed lead text plus the digits of the count, so it
-            // moves when the count gains digits. If the message wording changes, this offset must
-            // change with it.
-            this.lblFoundBackup.LinkArea = new LinkArea(40 + TextConvert.la((long) (this.cboDevice.Items.Count - 1)).Length, 14);
+            // The link covers "this computer.", the 14 characters that end the text, whatever
+            // the count's digits and the line end.
+            this.lblFoundBackup.LinkArea = new LinkArea(this.lblFoundBackup.Text.Length - 14, 14);
         }
         if ((this.cboDevice.SelectedIndex == -1) && (this.cboDevice.Items.Count > 1))
         {
@@ -445,7 +444,7 @@ public sealed partial class MainForm : Form
                 StringBuilder builder = new StringBuilder();
                 builder.Append("address,account,flags,");
                 builder.Append("service,read,sender,subject,");
-                builder.Append("text,total_parts,group,cdma_group_id,datetime,datetime_utc,status");
+                builder.Append("text,total_parts,group,cdma_group_id,datetime,datetime_utc,status\n");
                 Dictionary<int, string[]> dictionary = TableFile.au(path, "SELECT part.*, sms.* FROM part, sms WHERE part.group_id = sms.group_id ORDER BY part.group_id, part.part_order");
                 foreach (string[] strArray in dictionary.Values)
                 {
