@@ -121,9 +121,10 @@ sealed class Wizard : IDisposable
 
     private void AnswerDialogs()
     {
+        this.answered.RemoveWhere(dialog => !dialog.Visible);
         foreach (Form dialog in ToArray())
         {
-            if ((dialog == this.Form) || !this.answered.Add(dialog))
+            if ((dialog == this.Form) || !dialog.Visible || !this.answered.Add(dialog))
             {
                 continue;
             }
