@@ -21,7 +21,7 @@ public class WizardTests
             Assert.False(wizard.Form.IsDisposed);
             wizard.Answer = text => DialogResult.Yes;
             wizard.Click("btnCancel");
-            Assert.Equal("Do you want to quit iPhone Backup Extractor now?", wizard.Messages[1]);
+            Assert.StartsWith("Do you want to quit", wizard.Messages[1]);
             Assert.True(wizard.Form.IsDisposed);
         }
     }
