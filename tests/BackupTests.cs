@@ -40,6 +40,8 @@ public class BackupTests
             picker.SelectedPath = wizard.Out;
             list.SelectedIndex = 2;
             Assert.StartsWith("No iPod or iPhone backup found", wizard.Messages.Single());
+            picker = new FolderBrowserDialog();
+            wizard.Set("backupFolderDialog", picker);
             picker.SelectedPath = first;
             list.SelectedIndex = 0;
             list.SelectedIndex = 2;

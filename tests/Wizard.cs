@@ -22,7 +22,7 @@ sealed class Wizard : IDisposable
     public Func<string, DialogResult> Answer = text => DialogResult.None;
     public Action<Form> OnDialog = dialog => { };
     public MainForm Form;
-    private readonly HashSet<Form> answered = new HashSet<Form>();
+    private readonly Dictionary<Form, int> shown = new Dictionary<Form, int>();
     private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
 
     public Wizard(bool bundled = false, int proxyPort = 9)
@@ -119,15 +119,22 @@ sealed class Wizard : IDisposable
         this.Until(() => this.Get<Panel>("pnlDone").Visible);
     }
 
+    /// <summary>
+    /// Answers each showing of a dialog once it has stood modal and visible for three ticks, so
+    /// that its modal loop, on whichever thread it runs, is the one that takes the answer.
+    /// </summary>
     private void AnswerDialogs()
     {
-        this.answered.RemoveWhere(dialog => !dialog.Visible);
         foreach (Form dialog in ToArray())
         {
-            if ((dialog == this.Form) || !dialog.Visible || !this.answered.Add(dialog))
+            int ticks;
+            this.shown.TryGetValue(dialog, out ticks);
+            this.shown[dialog] = ticks = (dialog.IsHandleCreated && dialog.Visible && dialog.Modal) ? ((ticks < 0) ? ticks : (ticks + 1)) : 0;
+            if ((dialog == this.Form) || (ticks != 3))
             {
                 continue;
             }
+            this.shown[dialog] = -1;
             FieldInfo text = dialog.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
             if (text == null)
             {
@@ -146,11 +153,19 @@ sealed class Wizard : IDisposable
         }
     }
 
+    /// <summary>The open forms; none while another thread changes the list, until the next tick.</summary>
     private static Form[] ToArray()
     {
-        Form[] forms = new Form[Application.OpenForms.Count];
-        ((System.Collections.ICollection)Application.OpenForms).CopyTo(forms, 0);
-        return forms;
+        try
+        {
+            Form[] forms = new Form[Application.OpenForms.Count];
+            ((System.Collections.ICollection)Application.OpenForms).CopyTo(forms, 0);
+            return forms;
+        }
+        catch (ArgumentException)
+        {
+            return new Form[0];
+        }
     }
 
     public void Dispose()
