@@ -25,6 +25,16 @@ sealed class Wizard : IDisposable
     private readonly Dictionary<Form, int> shown = new Dictionary<Form, int>();
     private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
 
+    /// <summary>
+    /// Mono's X11 driver creates an input context for each window. Message boxes that MainForm
+    /// shows from its workers make one on another thread, which can crash libX11; the tests turn
+    /// input methods off before the first window.
+    /// </summary>
+    static Wizard()
+    {
+        Environment.SetEnvironmentVariable("MONO_WINFORMS_XIM_STYLE", "disabled");
+    }
+
     public Wizard(bool bundled = false, int proxyPort = 9)
     {
         Directory.CreateDirectory(this.Out);
