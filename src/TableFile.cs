@@ -194,10 +194,16 @@ public static class TableFile
         if (type == "_MULTI_VALUE")
         {
             NSArray items = value as NSArray;
-            byte[] bytes = (value as byte[]) ?? Encoding.UTF8.GetBytes(Text(value));
-            if ((items == null) && (bytes.Length > 0))
+            if (items == null)
             {
-                items = PropertyListParser.Parse(bytes) as NSArray;
+                try
+                {
+                    items = PropertyListParser.Parse((value as byte[]) ?? Encoding.UTF8.GetBytes(Text(value))) as NSArray;
+                }
+                catch (Exception)
+                {
+                    // Not a property list: the value is written as text.
+                }
             }
             if (items == null)
             {
