@@ -1774,9 +1774,9 @@ public sealed partial class MainForm : Form
         this.lblEncryptedCaption.Text = "Encrypted:";
         this.lblEncryptedCaption.TextAlign = ContentAlignment.MiddleRight;
         this.lblFoundBackup.LinkArea = new LinkArea(0, 0);
-        this.lblFoundBackup.Location = new System.Drawing.Point(4, 0x2c);
+        this.lblFoundBackup.Location = new System.Drawing.Point(4, 0x14);
         this.lblFoundBackup.Name = "lblFoundBackup";
-        this.lblFoundBackup.Size = new System.Drawing.Size(0x143, 13);
+        this.lblFoundBackup.Size = new System.Drawing.Size(0x143, 0x28);
         this.lblFoundBackup.TabIndex = 0x18;
         this.lblFoundBackup.Text = "iPhone Backup Extractor did not automatically find every backup from your computer? Location of some backups are manually selectable and included in this list.";
         this.lblFoundBackup.LinkClicked += new LinkLabelLinkClickedEventHandler(this.lblFoundBackup_LinkClicked);

@@ -28,6 +28,8 @@ public class BackupTests
             LinkLabel found = wizard.Get<LinkLabel>("lblFoundBackup");
             Assert.EndsWith(Environment.NewLine + "Found 2 on this computer.", found.Text);
             Assert.Equal("this computer.", found.Text.Substring(found.LinkArea.Start, found.LinkArea.Length));
+            Assert.True(TextRenderer.MeasureText(found.Text, found.Font, new System.Drawing.Size(found.Width, 0), TextFormatFlags.WordBreak).Height <= found.Height);
+            Assert.True(found.Bottom <= list.Top);
             string[] details = { "lblHardwareModel", "lblIOSVersion", "lblBackupID", "lblNumberOfFiles", "lblPath", "lblIsEncrypted", "lblStatus" };
             Assert.Equal(new[] { "iPhone1,2", "3.1.3", "aaa", "2", Path.DirectorySeparatorChar + "aaa", "Clear", "iPod / iPhone not found" }, details.Select(label => wizard.Get<Label>(label).Text));
             Assert.True(wizard.Get<Button>("btnNext").Enabled);
