@@ -10,6 +10,7 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Windows.Forms;
+using Mono.Data.Sqlite;
 
 public sealed partial class MainForm : Form
 {
@@ -437,9 +438,9 @@ public sealed partial class MainForm : Form
         {
             if (this.chkContacts.Checked)
             {
-                // The source database is first written out as a working file in the output folder,
-                // because TableFile.au queries a file path.
-                string path = this.outputPathBox.Text + Path.DirectorySeparatorChar + "SMS.db";
+                // The source database is first written out as a temporary working file, because
+                // TableFile.au queries a file path.
+                string path = Path.GetTempFileName();
                 File.WriteAllBytes(path, PackageFile.hc(this.fileIndex["Addressbook.sqlitedb"]).mc());
                 StringBuilder builder = new StringBuilder();
                 builder.Append("address,account,flags,");
@@ -660,7 +661,11 @@ public sealed partial class MainForm : Form
         {
             MessageBox.Show("Cannot import iDevice SMS Database: SQLite authentication required");
         }
-        // The copy worker starts even when a conversion above failed with one of the two caught
+        catch (SqliteException exception)
+        {
+            MessageBox.Show("Cannot import iDevice SMS Database: " + exception.Message);
+        }
+        // The copy worker starts even when a conversion above failed with one of the caught
         // exceptions, so the plain file copies still run.
         this.extractWorker.RunWorkerAsync();
     }
@@ -759,22 +764,23 @@ public sealed partial class MainForm : Form
                 }
                 package.gv = this.emptyBytes;
                 // The index holds one source path per logical name. On a duplicate, the entry with
-                // the newer write time wins, and only the first duplicate in a scan shows a
-                // dialog.
+                // the newer write time wins, in the index and as the tree node's key, and only the
+                // first duplicate in a scan shows a dialog.
                 if (this.fileIndex.ContainsKey(package.gu))
                 {
                     if (File.GetLastWriteTime(str) > File.GetLastWriteTime(this.fileIndex[package.gu]))
                     {
                         if (!warningShown)
                         {
-                            MessageBox.Show("File: '" + package.gu + "'\ncontained in: '" + str + "'\nwill not be used; An older File: '" + this.fileIndex[package.gu] + "'\nwill be used instead");
+                            MessageBox.Show("File: '" + package.gu + "'\ncontained in: '" + this.fileIndex[package.gu] + "'\nwill not be used; A more recent File: '" + str + "'\nwill be used instead");
                             warningShown = true;
                         }
+                        node.Nodes.Find(this.fileIndex[package.gu], true)[0].Name = str;
                         this.fileIndex[package.gu] = str;
                     }
                     else if (!warningShown)
                     {
-                        MessageBox.Show("File: '" + package.gu + "'\ncontained in: '" + this.fileIndex[package.gu] + "'\nwill be used; A more recent File: '" + str + "'\nwill not be used instead");
+                        MessageBox.Show("File: '" + package.gu + "'\ncontained in: '" + this.fileIndex[package.gu] + "'\nwill be used; An older File: '" + str + "'\nwill not be used instead");
                         warningShown = true;
                     }
                 }
@@ -1130,11 +1136,12 @@ public sealed partial class MainForm : Form
                 try
                 {
                     // One branch writes the in-memory payload and retries on IOException while the
-                    // user answers Yes. The other branch copies the file at the path from
-                    // package.md(), overwriting any file already there.
+                    // user answers Yes; on No the file is skipped. The other branch copies the file
+                    // at the path from package.md(), overwriting any file already there.
                     if (package.hc())
                     {
                         bool retry = false;
+                        bool skipped = false;
                         do
                         {
                             try
@@ -1154,11 +1161,15 @@ public sealed partial class MainForm : Form
                                 }
                                 else
                                 {
-                                    continue;
+                                    skipped = true;
                                 }
                             }
                         }
                         while (retry);
+                        if (skipped)
+                        {
+                            continue;
+                        }
                     }
                     else
                     {

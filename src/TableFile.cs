@@ -51,8 +51,8 @@ public static class TableFile
     /// <summary>
     /// Exports one backup entry to a CSV file in folder. Where name is "plist" the entry is a
     /// property list and the file is named after source; otherwise it is an SQLite database,
-    /// copied to name.db for the query in source, and the file is named after name. columns[i]
-    /// maps the name of column i to the type its values are written as.
+    /// copied to a temporary file for the query in source, and the file is named after name.
+    /// columns[i] maps the name of column i to the type its values are written as.
     /// </summary>
     public static void au(string folder, string entry, string source, string name, Dictionary<int, Dictionary<string, string>> columns)
     {
@@ -66,7 +66,7 @@ public static class TableFile
         }
         else
         {
-            string copy = Path.Combine(folder, name + ".db");
+            string copy = Path.GetTempFileName();
             File.WriteAllBytes(copy, contents);
             try
             {

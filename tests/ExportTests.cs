@@ -24,12 +24,13 @@ public class ExportTests
                 + "INSERT INTO group_member VALUES (7, '555');"
                 + "INSERT INTO table_order_group VALUES ('u1', 'flags', 7, 1), ('u2', 'Deleted', 7, 2);");
             Wizard.Entry(wizard.Backup("c", "Phone"), "01", null, "Addressbook.sqlitedb", database);
+            File.WriteAllBytes(Path.Combine(wizard.Out, "SMS.db"), new byte[] { 9 });
             wizard.Scan();
             wizard.ExtractFiltered("chkContacts");
             string date = new DateTime(1970, 1, 2, 0, 0, 0, DateTimeKind.Utc).ToString();
             Assert.Equal("address,account,flags,service,read,sender,subject,text,total_parts,group,cdma_group_id,datetime,datetime_utc,status\n"
                 + "1,\"Hi, there\",7,555,2,SMS,1,me,subj,ok," + date + ",v1,,,,,v2,,,,v3,v4,,u1,,,,u2\n", File.ReadAllText(Path.Combine(wizard.Out, "SMS.csv")));
-            Assert.False(File.Exists(Path.Combine(wizard.Out, "SMS.db")));
+            Assert.Equal(new byte[] { 9 }, File.ReadAllBytes(Path.Combine(wizard.Out, "SMS.db")));
         }
     }
 
@@ -50,10 +51,11 @@ public class ExportTests
                 + "INSERT INTO message VALUES (1, 'Bob', 1, @p0, 'hello');"
                 + "INSERT INTO handle VALUES (1, '+1555');", stored);
             Wizard.Entry(wizard.Backup("s", "Phone"), "01", null, entry, database);
+            File.WriteAllBytes(Path.Combine(wizard.Out, "SMS.db"), new byte[] { 9 });
             wizard.Scan();
             wizard.ExtractFiltered(box);
             Assert.Equal("ROWID,name,handle_id," + column + ",text,ROWID,id\n1,Bob,1," + field + ",hello,1,+1555\n", File.ReadAllText(Path.Combine(wizard.Out, "SMS.csv")));
-            Assert.False(File.Exists(Path.Combine(wizard.Out, "SMS.db")));
+            Assert.Equal(new byte[] { 9 }, File.ReadAllBytes(Path.Combine(wizard.Out, "SMS.db")));
         }
     }
 
@@ -71,17 +73,20 @@ public class ExportTests
         }
     }
 
-    [Fact]
-    public void ADatabaseThatIsNotSqliteIsReportedAndFilesStillCopy()
+    [Theory]
+    [InlineData("SMS.db", "chkiPhoneSMS2", null, "SQLite authentication required")]
+    [InlineData("Addressbook.sqlitedb", "chkContacts", "CREATE TABLE ABPerson (First TEXT);", "SQLite error")]
+    public void ADatabaseThatCannotBeReadIsReportedAndFilesStillCopy(string entry, string box, string script, string reason)
     {
         using (Wizard wizard = new Wizard(bundled: true))
         {
             string folder = wizard.Backup("n", "Phone");
-            Wizard.Entry(folder, "01", null, "SMS.db", Encoding.ASCII.GetBytes("this is no database, but long enough to be read as one"));
+            byte[] data = (script == null) ? Encoding.ASCII.GetBytes("this is no database, but long enough to be read as one") : Database(wizard, script);
+            Wizard.Entry(folder, "01", null, entry, data);
             Wizard.Entry(folder, "02", "MediaDomain", "Library/Photos/1.jpg", new byte[] { 1 });
             wizard.Scan();
-            wizard.ExtractFiltered("chkiPhoneSMS2", "chkPhotoLibrary");
-            Assert.Equal("Cannot import iDevice SMS Database: SQLite authentication required", wizard.Messages.Single());
+            wizard.ExtractFiltered(box, "chkPhotoLibrary");
+            Assert.StartsWith("Cannot import iDevice SMS Database: " + reason, wizard.Messages.Single());
             Assert.True(File.Exists(Path.Combine(wizard.Out, "MediaDomain", "Library", "Photos", "1.jpg")));
             Assert.False(File.Exists(Path.Combine(wizard.Out, "SMS.db")));
         }
