@@ -10,11 +10,11 @@ public class FolderInfo
 {
     public readonly string DirectoryPath;
     public readonly List<string> Files = new List<string>();
-    public readonly string Notes;
-    public readonly string Source;
-    public readonly string Comment;
-    public readonly bool IsFlagged;
-    public readonly bool IsActive;
+    public readonly string HardwareModel;
+    public readonly string IOSVersion;
+    public readonly string BackupID;
+    public readonly bool IsEncrypted;
+    public readonly bool IsFullBackup;
     private readonly string name;
 
     public FolderInfo(string directory)
@@ -27,15 +27,15 @@ public class FolderInfo
             this.Files.Sort(StringComparer.Ordinal);
         }
         NSDictionary info = Read(Path.Combine(directory, "Info.plist"));
-        this.Notes = TextConvert.la((object)PackageFile.Value(info, "Product Type"));
-        this.Source = TextConvert.la((object)PackageFile.Value(info, "Product Version"));
-        this.Comment = TextConvert.la((object)PackageFile.Value(info, "Target Identifier"));
+        this.HardwareModel = TextConvert.la((object)PackageFile.Value(info, "Product Type"));
+        this.IOSVersion = TextConvert.la((object)PackageFile.Value(info, "Product Version"));
+        this.BackupID = TextConvert.la((object)PackageFile.Value(info, "Target Identifier"));
         string deviceName = TextConvert.la((object)PackageFile.Value(info, "Device Name"));
         string folderName = Path.GetFileName(directory.TrimEnd(Path.DirectorySeparatorChar));
         this.name = (deviceName.Length == 0) ? folderName : (deviceName + " (" + folderName + ")");
         NSNumber encrypted = PackageFile.Value(Read(Path.Combine(directory, "Manifest.plist")), "IsEncrypted") as NSNumber;
-        this.IsFlagged = (encrypted != null) && encrypted.ToBool();
-        this.IsActive = File.Exists(Path.Combine(directory, "Manifest.mbdb"));
+        this.IsEncrypted = (encrypted != null) && encrypted.ToBool();
+        this.IsFullBackup = File.Exists(Path.Combine(directory, "Manifest.mbdb"));
     }
 
     /// <summary>The property list's root dictionary; an empty one where the file is missing or unreadable.</summary>

@@ -288,15 +288,15 @@ public sealed partial class MainForm : Form
                 if (Directory.Exists(selectedItem.DirectoryPath))
                 {
                     this.selectedPaths = selectedItem.Files.ToArray();
-                    this.lblHardwareModel.Text = selectedItem.Notes;
-                    this.lblIOSVersion.Text = selectedItem.Source;
-                    this.lblBackupID.Text = selectedItem.Comment;
+                    this.lblHardwareModel.Text = selectedItem.HardwareModel;
+                    this.lblIOSVersion.Text = selectedItem.IOSVersion;
+                    this.lblBackupID.Text = selectedItem.BackupID;
                     this.lblNumberOfFiles.Text = TextConvert.la((long) this.selectedPaths.Length);
                     this.lblPath.Text = selectedItem.DirectoryPath.Replace(AppSettings.hg, string.Empty);
-                    this.lblIsEncrypted.Text = selectedItem.IsFlagged ? "Encrypted" : "Clear";
-                    this.lblStatus.Text = selectedItem.IsActive ? "Full backup" : "iPod / iPhone not found";
-                    this.lblStatus.ForeColor = !selectedItem.IsActive ? SystemColors.ControlText : Color.Red;
-                    this.btnNext.Enabled = (this.selectedPaths.Length > 0) && !selectedItem.IsActive;
+                    this.lblIsEncrypted.Text = selectedItem.IsEncrypted ? "Encrypted" : "Clear";
+                    this.lblStatus.Text = selectedItem.IsFullBackup ? "Full backup" : "iPod / iPhone not found";
+                    this.lblStatus.ForeColor = !selectedItem.IsFullBackup ? SystemColors.ControlText : Color.Red;
+                    this.btnNext.Enabled = (this.selectedPaths.Length > 0) && !selectedItem.IsFullBackup;
                 }
                 this.btnCancel.Enabled = true;
                 this.btnBack.Enabled = true;
