@@ -27,10 +27,10 @@ public class FolderInfo
             this.Files.Sort(StringComparer.Ordinal);
         }
         NSDictionary info = Read(Path.Combine(directory, "Info.plist"));
-        this.HardwareModel = TextConvert.la((object)PackageFile.Value(info, "Product Type"));
-        this.IOSVersion = TextConvert.la((object)PackageFile.Value(info, "Product Version"));
-        this.BackupID = TextConvert.la((object)PackageFile.Value(info, "Target Identifier"));
-        string deviceName = TextConvert.la((object)PackageFile.Value(info, "Device Name"));
+        this.HardwareModel = TextConvert.la(PackageFile.Value(info, "Product Type"));
+        this.IOSVersion = TextConvert.la(PackageFile.Value(info, "Product Version"));
+        this.BackupID = TextConvert.la(PackageFile.Value(info, "Target Identifier"));
+        string deviceName = TextConvert.la(PackageFile.Value(info, "Device Name"));
         string folderName = Path.GetFileName(directory.TrimEnd(Path.DirectorySeparatorChar));
         this.name = (deviceName.Length == 0) ? folderName : (deviceName + " (" + folderName + ")");
         NSNumber encrypted = PackageFile.Value(Read(Path.Combine(directory, "Manifest.plist")), "IsEncrypted") as NSNumber;

@@ -104,7 +104,7 @@ public sealed partial class MainForm : Form
         {
             // Bundled builds insert a label into the licence text and disable the help button. The
             // " for ... users" part is added only when AppSettings.hf is not empty.
-            this.txtLicence.Text = this.txtLicence.Text.Insert(0x15, "Bundling version " + AppSettings.he + ((TextConvert.la((object)AppSettings.hf).Length <= 0) ? string.Empty : (" for " + AppSettings.hf + " users")) + " - ");
+            this.txtLicence.Text = this.txtLicence.Text.Insert(0x15, "Bundling version " + AppSettings.he + ((TextConvert.la(AppSettings.hf).Length <= 0) ? string.Empty : (" for " + AppSettings.hf + " users")) + " - ");
             this.btnPrivacy.Text = "&Help";
             this.btnPrivacy.Enabled = false;
         }
@@ -261,7 +261,7 @@ public sealed partial class MainForm : Form
                 }
             }
             this.cboDevice.Items.Add("...");
-            this.lblFoundBackup.Text = "iPhone Backup Extractor did not automatically find every backup from your computer?" + Environment.NewLine + "Found " + TextConvert.la((long) (this.cboDevice.Items.Count - 1)) + " on this computer.";
+            this.lblFoundBackup.Text = "iPhone Backup Extractor did not automatically find every backup from your computer?" + Environment.NewLine + "Found " + TextConvert.la(this.cboDevice.Items.Count - 1) + " on this computer.";
             // The link covers "this computer.", the 14 characters that end the text, whatever
             // the count's digits and the line end.
             this.lblFoundBackup.LinkArea = new LinkArea(this.lblFoundBackup.Text.Length - 14, 14);
@@ -291,7 +291,7 @@ public sealed partial class MainForm : Form
                     this.lblHardwareModel.Text = selectedItem.HardwareModel;
                     this.lblIOSVersion.Text = selectedItem.IOSVersion;
                     this.lblBackupID.Text = selectedItem.BackupID;
-                    this.lblNumberOfFiles.Text = TextConvert.la((long) this.selectedPaths.Length);
+                    this.lblNumberOfFiles.Text = TextConvert.la(this.selectedPaths.Length);
                     this.lblPath.Text = selectedItem.DirectoryPath.Replace(AppSettings.hg, string.Empty);
                     this.lblIsEncrypted.Text = selectedItem.IsEncrypted ? "Encrypted" : "Clear";
                     this.lblStatus.Text = selectedItem.IsFullBackup ? "Full backup" : "iPod / iPhone not found";
@@ -327,7 +327,7 @@ public sealed partial class MainForm : Form
     protected void UpdateTreeSummary()
     {
         int count = CollectCheckedNodes(this.tvApplicationsFiles.Nodes).Count;
-        this.lblCounter.Text = TextConvert.la((long) count) + " / " + this.fileIndex.Count + " files selected";
+        this.lblCounter.Text = TextConvert.la(count) + " / " + this.fileIndex.Count + " files selected";
         this.btnCancel.Enabled = true;
         this.btnBack.Enabled = true;
         this.btnNext.Enabled = count > 0;
@@ -433,7 +433,7 @@ public sealed partial class MainForm : Form
 
     protected void ExportPackages()
     {
-        this.lblExtract.Text = "Extracting " + TextConvert.la((long) this.exportList.Count) + " Files";
+        this.lblExtract.Text = "Extracting " + TextConvert.la(this.exportList.Count) + " Files";
         try
         {
             if (this.chkContacts.Checked)
@@ -559,7 +559,7 @@ public sealed partial class MainForm : Form
                         {
                             if (i == 11)
                             {
-                                if (TextConvert.la((object)strArray[i]).Length == 0)
+                                if (TextConvert.la(strArray[i]).Length == 0)
                                 {
                                     TableFile.au(builder, string.Empty);
                                 }
@@ -675,7 +675,7 @@ public sealed partial class MainForm : Form
         if (this.optAll.Checked)
         {
             // The plural wording follows the exportList count, not the number of files saved.
-            this.txtReport.Text = TextConvert.la((long) this.exportedList.Count) + " / " + TextConvert.la((long) this.exportList.Count) + " file" + ((this.exportList.Count <= 1) ? string.Empty : "s") + " have been saved in the clear in the following directory:" + Environment.NewLine + Environment.NewLine + "The clear decrypted backup is usable again as if you plugged back your iDevice. The clear backup is " + ((this.exportList.Count <= 1) ? "this folder" : "these folders") + " : " + this.outputPathBox.Text;
+            this.txtReport.Text = TextConvert.la(this.exportedList.Count) + " / " + TextConvert.la(this.exportList.Count) + " file" + ((this.exportList.Count <= 1) ? string.Empty : "s") + " have been saved in the clear in the following directory:" + Environment.NewLine + Environment.NewLine + "The clear decrypted backup is usable again as if you plugged back your iDevice. The clear backup is " + ((this.exportList.Count <= 1) ? "this folder" : "these folders") + " : " + this.outputPathBox.Text;
         }
         else
         {
@@ -787,7 +787,7 @@ public sealed partial class MainForm : Form
                 else
                 {
                     this.fileIndex.Add(package.gu, str);
-                    this.AddTreeEntry(node, str, package.gu, TextConvert.la((object)TextConvert.la(package.gu.ToCharArray())).ToLower());
+                    this.AddTreeEntry(node, str, package.gu, TextConvert.la(package.gu.ToCharArray()).ToLower());
                     // Progress counts only new names, so it can finish below 100 when duplicates
                     // or skipped files occur.
                     this.scanWorker.ReportProgress((100 * ++num) / this.selectedPaths.Length);
@@ -1256,7 +1256,7 @@ public sealed partial class MainForm : Form
         {
             WebClient client = new WebClient();
             client.Headers.Add("user-agent", "iPhone Backup Extractor / " + Application.ProductVersion + " / " + SystemInfo.hy().mf());
-            this.updateMessage = TextConvert.la((object)client.DownloadString(this.updateUri)).Trim();
+            this.updateMessage = TextConvert.la(client.DownloadString(this.updateUri)).Trim();
             if (this.updateMessage == Application.ProductVersion)
             {
                 this.updateMessage = string.Empty;

@@ -31,12 +31,12 @@ public class PackageFile
         {
             entry = Parse(metadata.Bytes, file);
         }
-        string path = TextConvert.la((object)Value(entry, "Path"));
+        string path = TextConvert.la(Value(entry, "Path"));
         if (path.Length == 0)
         {
             throw new CacheFileException("The backup entry " + file + " names no path.");
         }
-        string domain = TextConvert.la((object)Value(entry, "Domain"));
+        string domain = TextConvert.la(Value(entry, "Domain"));
         package.gu = (domain.Length == 0) ? path : (domain + "/" + path);
         NSData data = Value(entry, "Data") as NSData;
         package.gv = (data == null) ? null : data.Bytes;
