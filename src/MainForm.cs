@@ -251,13 +251,13 @@ public sealed partial class MainForm : Form
     {
         if (this.cboDevice.Items.Count == 0)
         {
-            DirectoryInfo info = new DirectoryInfo(AppSettings.hg);
+            DirectoryInfo root = new DirectoryInfo(AppSettings.hg);
             Console.WriteLine("root: " + AppSettings.hg + "...");
-            if (info.Exists)
+            if (root.Exists)
             {
-                foreach (DirectoryInfo info2 in info.GetDirectories())
+                foreach (DirectoryInfo folder in root.GetDirectories())
                 {
-                    this.cboDevice.Items.Add(new FolderInfo(info2.FullName));
+                    this.cboDevice.Items.Add(new FolderInfo(folder.FullName));
                 }
             }
             this.cboDevice.Items.Add("...");
@@ -371,11 +371,11 @@ public sealed partial class MainForm : Form
         }
         else if (this.chkPhotoLibrary.Checked)
         {
-            foreach (string str2 in this.fileIndex.Keys)
+            foreach (string name in this.fileIndex.Keys)
             {
-                if ((str2.IndexOf("Library") > -1) && (str2.ToLower().IndexOf("photo") > -1))
+                if ((name.IndexOf("Library") > -1) && (name.ToLower().IndexOf("photo") > -1))
                 {
-                    this.exportList.Add(this.fileIndex[str2]);
+                    this.exportList.Add(this.fileIndex[name]);
                 }
             }
         }
@@ -446,155 +446,153 @@ public sealed partial class MainForm : Form
                 builder.Append("address,account,flags,");
                 builder.Append("service,read,sender,subject,");
                 builder.Append("text,total_parts,group,cdma_group_id,datetime,datetime_utc,status\n");
-                Dictionary<int, string[]> dictionary = TableFile.au(path, "SELECT part.*, sms.* FROM part, sms WHERE part.group_id = sms.group_id ORDER BY part.group_id, part.part_order");
-                foreach (string[] strArray in dictionary.Values)
+                foreach (string[] row in TableFile.au(path, "SELECT part.*, sms.* FROM part, sms WHERE part.group_id = sms.group_id ORDER BY part.group_id, part.part_order").Values)
                 {
-                    string str2 = strArray[0];
-                    string str3 = null;
-                    string str4 = null;
-                    string str5 = null;
-                    string str6 = null;
-                    string str7 = null;
-                    string str8 = null;
-                    string str9 = null;
-                    string str10 = null;
-                    string str11 = null;
-                    string str12 = null;
-                    string str13 = null;
+                    string groupId = row[0];
+                    string insertTime = null;
+                    string insertId = null;
+                    string originalOrder = null;
+                    string messageOrder = null;
+                    string memberGroupId = null;
+                    string messageId = null;
+                    string address = null;
+                    string participantType = null;
+                    string networkIdentifier = null;
+                    string people = null;
+                    string number = null;
                     // The group id comes from the first column of the joined row and passes
                     // through ToSqlValue, so a non-numeric id cannot end the quoted literal early.
-                    foreach (string[] strArray2 in TableFile.au(path, "SELECT address.*, group_member.* FROM address, group_member WHERE address.address = group_member.address AND group_member.group_id = " + ToSqlValue(str2)).Values)
+                    foreach (string[] member in TableFile.au(path, "SELECT address.*, group_member.* FROM address, group_member WHERE address.address = group_member.address AND group_member.group_id = " + ToSqlValue(groupId)).Values)
                     {
                         // The marker text is stripped and the label lower-cased before matching,
                         // so each label spelling maps to a single branch. The INTEGER and
                         // TEXT_PEOPLE type tests in the third column are reached only when no
                         // label matched.
-                        string str14 = strArray2[1].Replace("_$!<", string.Empty).Replace(">!$_", string.Empty).ToLower();
-                        if (str14 == "insert_time")
+                        string label = member[1].Replace("_$!<", string.Empty).Replace(">!$_", string.Empty).ToLower();
+                        if (label == "insert_time")
                         {
-                            str3 = strArray2[0];
+                            insertTime = member[0];
                         }
-                        else if (str14 == "insert_id")
+                        else if (label == "insert_id")
                         {
-                            str4 = strArray2[0];
+                            insertId = member[0];
                         }
-                        else if (str14 == "original_order")
+                        else if (label == "original_order")
                         {
-                            str5 = strArray2[0];
+                            originalOrder = member[0];
                         }
-                        else if (str14 == "message_order")
+                        else if (label == "message_order")
                         {
-                            str6 = strArray2[0];
+                            messageOrder = member[0];
                         }
-                        else if (str14 == "group_id")
+                        else if (label == "group_id")
                         {
-                            str7 = strArray2[0];
+                            memberGroupId = member[0];
                         }
-                        else if (str14 == "message_id")
+                        else if (label == "message_id")
                         {
-                            str8 = strArray2[0];
+                            messageId = member[0];
                         }
-                        else if (str14 == "address")
+                        else if (label == "address")
                         {
-                            str9 = strArray2[0];
+                            address = member[0];
                         }
-                        else if (str14 == "participant_type")
+                        else if (label == "participant_type")
                         {
-                            str10 = strArray2[0];
+                            participantType = member[0];
                         }
-                        else if (str14 == "network_identifier")
+                        else if (label == "network_identifier")
                         {
-                            str11 = strArray2[0];
+                            networkIdentifier = member[0];
                         }
-                        else if (strArray2[2] == "INTEGER")
+                        else if (member[2] == "INTEGER")
                         {
-                            str13 = strArray2[0];
+                            number = member[0];
                         }
-                        else if (strArray2[2] == "TEXT_PEOPLE")
+                        else if (member[2] == "TEXT_PEOPLE")
                         {
-                            str12 = strArray2[0];
+                            people = member[0];
                         }
                     }
-                    Dictionary<int, string[]> dictionary3 = TableFile.au(path, "SELECT table_order_group.* FROM table_order_group WHERE group_id = " + ToSqlValue(str2) + " ORDER BY sort_order");
-                    string str15 = null;
-                    string str16 = null;
-                    string str17 = null;
-                    string str18 = null;
-                    string str19 = null;
-                    string str20 = null;
-                    foreach (string[] strArray3 in dictionary3.Values)
+                    string categoryFlags = null;
+                    string lastAddressbookSync = null;
+                    string flags = null;
+                    string unreadCount = null;
+                    string deleted = null;
+                    string location = null;
+                    foreach (string[] order in TableFile.au(path, "SELECT table_order_group.* FROM table_order_group WHERE group_id = " + ToSqlValue(groupId) + " ORDER BY sort_order").Values)
                     {
-                        string str21 = strArray3[1].ToLower();
-                        if (str21 == "category_flags")
+                        string label = order[1].ToLower();
+                        if (label == "category_flags")
                         {
-                            str15 = strArray3[0];
+                            categoryFlags = order[0];
                         }
-                        else if (str21 == "last_addressbook_sync")
+                        else if (label == "last_addressbook_sync")
                         {
-                            str16 = strArray3[0];
+                            lastAddressbookSync = order[0];
                         }
-                        else if (str21 == "flags")
+                        else if (label == "flags")
                         {
-                            str17 = strArray3[0];
+                            flags = order[0];
                         }
-                        else if (str21 == "unread_count")
+                        else if (label == "unread_count")
                         {
-                            str18 = strArray3[0];
+                            unreadCount = order[0];
                         }
-                        else if (str21 == "deleted")
+                        else if (label == "deleted")
                         {
-                            str19 = strArray3[0];
+                            deleted = order[0];
                         }
-                        else if (str21 == "location")
+                        else if (label == "location")
                         {
-                            str20 = strArray3[0];
+                            location = order[0];
                         }
                     }
                     // Column 0 is the group id and is skipped, because it already drives the
                     // lookups above. Column 11 goes through a conversion step, and an empty value
                     // in it still writes an empty field, so the column count stays fixed.
-                    for (int i = 0; i < strArray.Length; i++)
+                    for (int i = 0; i < row.Length; i++)
                     {
                         if (i != 0)
                         {
                             if (i == 11)
                             {
-                                if (TextConvert.la(strArray[i]).Length == 0)
+                                if (TextConvert.la(row[i]).Length == 0)
                                 {
                                     TableFile.au(builder, string.Empty);
                                 }
                                 else
                                 {
-                                    TableFile.au(builder, TableFile.au(strArray[i], true).ToString());
+                                    TableFile.au(builder, TableFile.au(row[i], true).ToString());
                                 }
                             }
                             else
                             {
-                                TableFile.au(builder, strArray[i]);
+                                TableFile.au(builder, row[i]);
                             }
                         }
                     }
                     // This order sets the trailing CSV columns, and it differs from the order the
                     // variables were filled in. Any reader of SMS.csv depends on this exact
                     // sequence.
-                    TableFile.au(builder, str3);
-                    TableFile.au(builder, str5);
-                    TableFile.au(builder, str4);
-                    TableFile.au(builder, str6);
-                    TableFile.au(builder, str7);
-                    TableFile.au(builder, str10);
-                    TableFile.au(builder, str11);
-                    TableFile.au(builder, str8);
-                    TableFile.au(builder, str9);
-                    TableFile.au(builder, str13);
-                    TableFile.au(builder, str12);
-                    TableFile.au(builder, str15);
-                    TableFile.au(builder, str17);
-                    TableFile.au(builder, str16);
-                    TableFile.au(builder, str20);
-                    TableFile.au(builder, str18);
-                    TableFile.au(builder, str19);
-                    // Each field appended by TableFile.au appears to carry a trailing separator.
+                    TableFile.au(builder, insertTime);
+                    TableFile.au(builder, originalOrder);
+                    TableFile.au(builder, insertId);
+                    TableFile.au(builder, messageOrder);
+                    TableFile.au(builder, memberGroupId);
+                    TableFile.au(builder, participantType);
+                    TableFile.au(builder, networkIdentifier);
+                    TableFile.au(builder, messageId);
+                    TableFile.au(builder, address);
+                    TableFile.au(builder, number);
+                    TableFile.au(builder, people);
+                    TableFile.au(builder, categoryFlags);
+                    TableFile.au(builder, flags);
+                    TableFile.au(builder, lastAddressbookSync);
+                    TableFile.au(builder, location);
+                    TableFile.au(builder, unreadCount);
+                    TableFile.au(builder, deleted);
+                    // Each field appended by TableFile.au carries a trailing separator.
                     // That last character is swapped for a newline so every record ends on its own
                     // line.
                     if (builder.Length > 0)
@@ -612,45 +610,45 @@ public sealed partial class MainForm : Form
                 // The outer key is a column index and the inner map gives a column name and the
                 // type to apply. The iOS 4+ and pre-iOS 4 exports use the same query and differ
                 // only in the column maps and the source file.
-                Dictionary<int, Dictionary<string, string>> dictionary10 = new Dictionary<int, Dictionary<string, string>>();
-                Dictionary<string, string> dictionary3 = new Dictionary<string, string>();
-                dictionary3.Add("flags", "INTEGER");
-                dictionary3.Add("address", "_MULTI_VALUE");
-                dictionary10.Add(3, dictionary3);
-                Dictionary<string, string> dictionary4 = new Dictionary<string, string>();
-                dictionary4.Add("name", "STRING");
-                dictionary10.Add(1, dictionary4);
-                TableFile.au(this.outputPathBox.Text, this.fileIndex["SMS.db"], "SELECT message.*, handle.* FROM message, handle WHERE message.handle_id = handle.ROWID ORDER BY message.handle_id", "SMS", dictionary10);
+                Dictionary<int, Dictionary<string, string>> columns = new Dictionary<int, Dictionary<string, string>>();
+                Dictionary<string, string> column3Types = new Dictionary<string, string>();
+                column3Types.Add("flags", "INTEGER");
+                column3Types.Add("address", "_MULTI_VALUE");
+                columns.Add(3, column3Types);
+                Dictionary<string, string> column1Types = new Dictionary<string, string>();
+                column1Types.Add("name", "STRING");
+                columns.Add(1, column1Types);
+                TableFile.au(this.outputPathBox.Text, this.fileIndex["SMS.db"], "SELECT message.*, handle.* FROM message, handle WHERE message.handle_id = handle.ROWID ORDER BY message.handle_id", "SMS", columns);
             }
             if (this.chkiPhoneSMS1.Checked)
             {
-                Dictionary<int, Dictionary<string, string>> dictionary11 = new Dictionary<int, Dictionary<string, string>>();
-                Dictionary<string, string> dictionary5 = new Dictionary<string, string>();
-                dictionary5.Add("recipients", "_MULTI_VALUE");
-                dictionary5.Add("flags", "INTEGER");
-                dictionary11.Add(3, dictionary5);
-                Dictionary<string, string> dictionary6 = new Dictionary<string, string>();
-                dictionary6.Add("name", "STRING");
-                dictionary11.Add(1, dictionary6);
-                TableFile.au(this.outputPathBox.Text, this.fileIndex["sms.db"], "SELECT message.*, handle.* FROM message, handle WHERE message.handle_id = handle.ROWID ORDER BY message.handle_id", "SMS", dictionary11);
+                Dictionary<int, Dictionary<string, string>> columns = new Dictionary<int, Dictionary<string, string>>();
+                Dictionary<string, string> column3Types = new Dictionary<string, string>();
+                column3Types.Add("recipients", "_MULTI_VALUE");
+                column3Types.Add("flags", "INTEGER");
+                columns.Add(3, column3Types);
+                Dictionary<string, string> column1Types = new Dictionary<string, string>();
+                column1Types.Add("name", "STRING");
+                columns.Add(1, column1Types);
+                TableFile.au(this.outputPathBox.Text, this.fileIndex["sms.db"], "SELECT message.*, handle.* FROM message, handle WHERE message.handle_id = handle.ROWID ORDER BY message.handle_id", "SMS", columns);
             }
             if (this.chkiPhoneiTunesPrefs.Checked)
             {
-                Dictionary<int, Dictionary<string, string>> dictionary12 = new Dictionary<int, Dictionary<string, string>>();
-                Dictionary<string, string> dictionary7 = new Dictionary<string, string>();
-                dictionary7.Add("flags", "INTEGER");
-                dictionary12.Add(0, dictionary7);
-                TableFile.au(this.outputPathBox.Text, this.fileIndex["iTunesPreferences.plist"], "iTunes Preferences", "plist", dictionary12);
+                Dictionary<int, Dictionary<string, string>> columns = new Dictionary<int, Dictionary<string, string>>();
+                Dictionary<string, string> column0Types = new Dictionary<string, string>();
+                column0Types.Add("flags", "INTEGER");
+                columns.Add(0, column0Types);
+                TableFile.au(this.outputPathBox.Text, this.fileIndex["iTunesPreferences.plist"], "iTunes Preferences", "plist", columns);
             }
             if (this.chkiPodiTunesPrefs.Checked)
             {
-                Dictionary<int, Dictionary<string, string>> dictionary13 = new Dictionary<int, Dictionary<string, string>>();
-                Dictionary<string, string> dictionary8 = new Dictionary<string, string>();
-                dictionary8.Add("flags", "INTEGER");
-                dictionary13.Add(3, dictionary8);
+                Dictionary<int, Dictionary<string, string>> columns = new Dictionary<int, Dictionary<string, string>>();
+                Dictionary<string, string> column3And4Types = new Dictionary<string, string>();
+                column3And4Types.Add("flags", "INTEGER");
+                columns.Add(3, column3And4Types);
                 // Columns 3 and 4 share one inner dictionary instance.
-                dictionary13.Add(4, dictionary8);
-                TableFile.au(this.outputPathBox.Text, this.fileIndex["iTunesPrefs.plist"], "iTunes Preferences", "plist", dictionary13);
+                columns.Add(4, column3And4Types);
+                TableFile.au(this.outputPathBox.Text, this.fileIndex["iTunesPrefs.plist"], "iTunes Preferences", "plist", columns);
             }
         }
         catch (FileNotFoundException)
