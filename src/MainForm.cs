@@ -699,21 +699,20 @@ public sealed partial class MainForm : Form
     {
         try
         {
-            int num = 0;
-            TreeNode node = new TreeNode();
+            int count = 0;
+            TreeNode root = new TreeNode();
             bool warningShown = false;
-            foreach (string str in this.selectedPaths)
+            foreach (string file in this.selectedPaths)
             {
                 PackageFile package;
-                Console.WriteLine("file : " + str);
+                Console.WriteLine("file : " + file);
                 try
                 {
-                    package = PackageFile.hc(str);
+                    package = PackageFile.hc(file);
                 }
                 catch (CacheFileException)
                 {
-                    DialogResult result2 = MessageBox.Show("Backup URL is empty. File: '" + str + "' is skipped.", "File skipped", MessageBoxButtons.OKCancel);
-                    if (result2 == DialogResult.Cancel)
+                    if (MessageBox.Show("Backup URL is empty. File: '" + file + "' is skipped.", "File skipped", MessageBoxButtons.OKCancel) == DialogResult.Cancel)
                     {
                         return;
                     }
@@ -721,8 +720,7 @@ public sealed partial class MainForm : Form
                 }
                 catch (CacheException)
                 {
-                    DialogResult result3 = MessageBox.Show("Could not initialize this backup file: '" + str + "' (skipped). Your Backup.plist file might be corrupted or inaccessible. Check that you have the rights to access it.\n\nDo you wish to continue anyway?", "File skipped", MessageBoxButtons.OKCancel);
-                    if (result3 == DialogResult.Cancel)
+                    if (MessageBox.Show("Could not initialize this backup file: '" + file + "' (skipped). Your Backup.plist file might be corrupted or inaccessible. Check that you have the rights to access it.\n\nDo you wish to continue anyway?", "File skipped", MessageBoxButtons.OKCancel) == DialogResult.Cancel)
                     {
                         return;
                     }
@@ -730,8 +728,7 @@ public sealed partial class MainForm : Form
                 }
                 catch (FileNotFoundException)
                 {
-                    DialogResult result4 = MessageBox.Show("Cannot initialise this backup file: '" + str + "' Backup.plist not found. It may be in use by another application or your folder permissions might not allow you to access it. File skipped.", "File skipped", MessageBoxButtons.OKCancel);
-                    if (result4 == DialogResult.Cancel)
+                    if (MessageBox.Show("Cannot initialise this backup file: '" + file + "' Backup.plist not found. It may be in use by another application or your folder permissions might not allow you to access it. File skipped.", "File skipped", MessageBoxButtons.OKCancel) == DialogResult.Cancel)
                     {
                         return;
                     }
@@ -739,8 +736,7 @@ public sealed partial class MainForm : Form
                 }
                 catch (DirectoryNotFoundException)
                 {
-                    DialogResult result5 = MessageBox.Show("Could not access iPhone file directory in : " + str + " - It may be in use by another application. File skipped.", "File skipped", MessageBoxButtons.OKCancel);
-                    if (result5 == DialogResult.Cancel)
+                    if (MessageBox.Show("Could not access iPhone file directory in : " + file + " - It may be in use by another application. File skipped.", "File skipped", MessageBoxButtons.OKCancel) == DialogResult.Cancel)
                     {
                         return;
                     }
@@ -748,16 +744,15 @@ public sealed partial class MainForm : Form
                 }
                 catch (IOException exception)
                 {
-                    DialogResult result6 = MessageBox.Show("Could not initialize this backup file: '" + str + "' (skipped). Additional information: " + exception.Message + "\n\nDo you wish to continue anyway?", "File skipped", MessageBoxButtons.OKCancel);
-                    if (result6 == DialogResult.Cancel)
+                    if (MessageBox.Show("Could not initialize this backup file: '" + file + "' (skipped). Additional information: " + exception.Message + "\n\nDo you wish to continue anyway?", "File skipped", MessageBoxButtons.OKCancel) == DialogResult.Cancel)
                     {
                         return;
                     }
                     continue;
                 }
-                catch (Exception exception2)
+                catch (Exception exception)
                 {
-                    ShowErrorWithDetails(str, exception2);
+                    ShowErrorWithDetails(file, exception);
                     continue;
                 }
                 package.gv = this.emptyBytes;
@@ -766,37 +761,36 @@ public sealed partial class MainForm : Form
                 // first duplicate in a scan shows a dialog.
                 if (this.fileIndex.ContainsKey(package.gu))
                 {
-                    if (File.GetLastWriteTime(str) > File.GetLastWriteTime(this.fileIndex[package.gu]))
+                    if (File.GetLastWriteTime(file) > File.GetLastWriteTime(this.fileIndex[package.gu]))
                     {
                         if (!warningShown)
                         {
-                            MessageBox.Show("File: '" + package.gu + "'\ncontained in: '" + this.fileIndex[package.gu] + "'\nwill not be used; A more recent File: '" + str + "'\nwill be used instead");
+                            MessageBox.Show("File: '" + package.gu + "'\ncontained in: '" + this.fileIndex[package.gu] + "'\nwill not be used; A more recent File: '" + file + "'\nwill be used instead");
                             warningShown = true;
                         }
-                        node.Nodes.Find(this.fileIndex[package.gu], true)[0].Name = str;
-                        this.fileIndex[package.gu] = str;
+                        root.Nodes.Find(this.fileIndex[package.gu], true)[0].Name = file;
+                        this.fileIndex[package.gu] = file;
                     }
                     else if (!warningShown)
                     {
-                        MessageBox.Show("File: '" + package.gu + "'\ncontained in: '" + this.fileIndex[package.gu] + "'\nwill be used; An older File: '" + str + "'\nwill not be used instead");
+                        MessageBox.Show("File: '" + package.gu + "'\ncontained in: '" + this.fileIndex[package.gu] + "'\nwill be used; An older File: '" + file + "'\nwill not be used instead");
                         warningShown = true;
                     }
                 }
                 else
                 {
-                    this.fileIndex.Add(package.gu, str);
-                    this.AddTreeEntry(node, str, package.gu, TextConvert.la(package.gu.ToCharArray()).ToLower());
+                    this.fileIndex.Add(package.gu, file);
+                    this.AddTreeEntry(root, file, package.gu, TextConvert.la(package.gu.ToCharArray()).ToLower());
                     // Progress counts only new names, so it can finish below 100 when duplicates
                     // or skipped files occur.
-                    this.scanWorker.ReportProgress((100 * ++num) / this.selectedPaths.Length);
+                    this.scanWorker.ReportProgress((100 * ++count) / this.selectedPaths.Length);
                 }
             }
-            NodeAdder toInvoke = new NodeAdder(this.AddNodesToTree);
-            this.Invoke(toInvoke, new object[] { node });
+            this.Invoke(new NodeAdder(this.AddNodesToTree), new object[] { root });
         }
-        catch (Exception exception3)
+        catch (Exception exception)
         {
-            ShowError(exception3);
+            ShowError(exception);
         }
     }
 
@@ -829,8 +823,8 @@ public sealed partial class MainForm : Form
     /// </summary>
     protected void AddTreeEntry(TreeNode root, string file, string name, string key)
     {
-        ImageAdder toInvoke = new ImageAdder(this.AddImage);
-        IconAdder toInvoke2 = new IconAdder(this.AddIcon);
+        ImageAdder imageAdder = new ImageAdder(this.AddImage);
+        IconAdder iconAdder = new IconAdder(this.AddIcon);
         if (key.Length == 0)
         {
             key = ".kpf";
@@ -845,42 +839,41 @@ public sealed partial class MainForm : Form
             Icon icon = ShellIcons.GetFileIcon(name);
             if (icon == null)
             {
-                Stream manifestResourceStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("iPhoneBackupExtractor.Resources._default.ico");
-                icon = new Icon(manifestResourceStream);
+                icon = new Icon(Assembly.GetExecutingAssembly().GetManifestResourceStream("iPhoneBackupExtractor.Resources._default.ico"));
             }
-            this.Invoke(toInvoke2, new object[] { key, icon });
+            this.Invoke(iconAdder, new object[] { key, icon });
             image = icon.ToBitmap();
         }
         // The name is split on '/', and one tree level is created per segment. Nodes are keyed by
         // segment text, so entries with the same prefix share their parent nodes. A file node is
         // keyed by its full source path, and CollectCheckedNodes returns those keys.
-        string[] strArray = name.Split(new char[] { '/' });
+        string[] segments = name.Split(new char[] { '/' });
         TreeNodeCollection nodes = root.Nodes;
-        if (strArray.Length > 1)
+        if (segments.Length > 1)
         {
             TreeNode node;
-            if (!nodes.ContainsKey(strArray[0]))
+            if (!nodes.ContainsKey(segments[0]))
             {
-                node = nodes.Add(strArray[0], strArray[0], "Default");
+                node = nodes.Add(segments[0], segments[0], "Default");
             }
             else
             {
-                node = nodes[strArray[0]];
+                node = nodes[segments[0]];
             }
-            for (int i = 1; i < (strArray.Length - 1); i++)
+            for (int i = 1; i < (segments.Length - 1); i++)
             {
-                if ((node.GetNodeCount(false) == 0) || ((node.GetNodeCount(false) > 0) && !node.Nodes.ContainsKey(strArray[i])))
+                if ((node.GetNodeCount(false) == 0) || ((node.GetNodeCount(false) > 0) && !node.Nodes.ContainsKey(segments[i])))
                 {
-                    node = node.Nodes.Add(strArray[i], strArray[i], "Default");
+                    node = node.Nodes.Add(segments[i], segments[i], "Default");
                 }
                 else
                 {
-                    node = node.Nodes[strArray[i]];
+                    node = node.Nodes[segments[i]];
                 }
             }
             // For a MediaDomain/<album>/AlbumArt.db entry, the decoded data becomes the icon for
             // the album folder. Data that is not an image falls back to the file icon.
-            if (((strArray.Length == 3) && (strArray[0] == "MediaDomain")) && (strArray[2] == "AlbumArt.db"))
+            if (((segments.Length == 3) && (segments[0] == "MediaDomain")) && (segments[2] == "AlbumArt.db"))
             {
                 PackageFile package = PackageFile.hc(file);
                 try
@@ -891,29 +884,29 @@ public sealed partial class MainForm : Form
                         try
                         {
                             Image albumImage = Image.FromStream(albumStream);
-                            this.Invoke(toInvoke, new object[] { strArray[1] + ".alb", albumImage });
+                            this.Invoke(imageAdder, new object[] { segments[1] + ".alb", albumImage });
                         }
                         catch (ArgumentException)
                         {
-                            this.Invoke(toInvoke, new object[] { strArray[1] + ".alb", image });
+                            this.Invoke(imageAdder, new object[] { segments[1] + ".alb", image });
                         }
                         catch (ExternalException)
                         {
-                            this.Invoke(toInvoke, new object[] { strArray[1] + ".alb", image });
+                            this.Invoke(imageAdder, new object[] { segments[1] + ".alb", image });
                         }
-                        key = strArray[1] + ".alb";
-                        node.ImageKey = strArray[1] + ".alb";
+                        key = segments[1] + ".alb";
+                        node.ImageKey = segments[1] + ".alb";
                     }
                 }
                 catch (ImageFailureException)
                 {
                 }
             }
-            node.Nodes.Add(file, strArray[strArray.Length - 1], key).SelectedImageKey = key;
+            node.Nodes.Add(file, segments[segments.Length - 1], key).SelectedImageKey = key;
         }
         else
         {
-            nodes.Add(file, strArray[strArray.Length - 1], key);
+            nodes.Add(file, segments[segments.Length - 1], key);
         }
     }
 
@@ -970,8 +963,7 @@ public sealed partial class MainForm : Form
 
     private void btnPrivacy_Click(object sender, EventArgs e)
     {
-        InfoForm infoForm = new InfoForm();
-        infoForm.ShowDialog();
+        new InfoForm().ShowDialog();
     }
 
     private void chkApproveLicence_CheckedChanged(object sender, EventArgs e)
@@ -1041,18 +1033,17 @@ public sealed partial class MainForm : Form
     {
         try
         {
-            int num = 0;
-            foreach (string str in this.exportList)
+            int count = 0;
+            foreach (string file in this.exportList)
             {
                 PackageFile package;
                 try
                 {
-                    package = PackageFile.hc(str);
+                    package = PackageFile.hc(file);
                 }
                 catch (DirectoryNotFoundException)
                 {
-                    DialogResult result2 = MessageBox.Show("Backup URL is empty. File: '" + str + "' is skipped.", "File skipped", MessageBoxButtons.OKCancel);
-                    if (result2 == DialogResult.Cancel)
+                    if (MessageBox.Show("Backup URL is empty. File: '" + file + "' is skipped.", "File skipped", MessageBoxButtons.OKCancel) == DialogResult.Cancel)
                     {
                         return;
                     }
@@ -1062,54 +1053,52 @@ public sealed partial class MainForm : Form
                 builder.Append(this.outputPathBox.Text).Append(Path.DirectorySeparatorChar);
                 foreach (char ch in package.gu)
                 {
-                    bool flag = true;
-                    foreach (char ch2 in AppSettings.hj.ToCharArray())
+                    bool allowed = true;
+                    foreach (char forbidden in AppSettings.hj.ToCharArray())
                     {
-                        if (ch == ch2)
+                        if (ch == forbidden)
                         {
-                            flag = false;
+                            allowed = false;
                             break;
                         }
                     }
-                    if ((flag && ((ch == '\\') || (ch == '/'))))
+                    if ((allowed && ((ch == '\\') || (ch == '/'))))
                     {
                         builder.Append(Path.DirectorySeparatorChar);
                     }
-                    else if (flag)
+                    else if (allowed)
                     {
                         builder.Append(ch);
                     }
                 }
                 string path = builder.ToString();
-                FileInfo info;
+                FileInfo target;
                 try
                 {
-                    info = new FileInfo(path);
+                    target = new FileInfo(path);
                 }
                 catch (PathTooLongException)
                 {
                     MessageBox.Show("File path too long! Application may crash while creating: " + path, "File error", MessageBoxButtons.OK);
                     return;
                 }
-                if (!IsInsideFolder(this.outputPathBox.Text, info.FullName))
+                if (!IsInsideFolder(this.outputPathBox.Text, target.FullName))
                 {
-                    DialogResult resultOutside = MessageBox.Show("File path is outside the destination folder: " + path + ". This file will not be extracted.", "File error", MessageBoxButtons.OKCancel);
-                    if (resultOutside == DialogResult.Cancel)
+                    if (MessageBox.Show("File path is outside the destination folder: " + path + ". This file will not be extracted.", "File error", MessageBoxButtons.OKCancel) == DialogResult.Cancel)
                     {
                         return;
                     }
                     continue;
                 }
-                if (!Directory.Exists(info.DirectoryName))
+                if (!Directory.Exists(target.DirectoryName))
                 {
                     try
                     {
-                        Directory.CreateDirectory(info.DirectoryName);
+                        Directory.CreateDirectory(target.DirectoryName);
                     }
                     catch (UnauthorizedAccessException)
                     {
-                        DialogResult result3 = MessageBox.Show("Folders permissions don't allow you to create: " + path + ". This file will not be backed up.", "File error", MessageBoxButtons.OKCancel);
-                        if (result3 == DialogResult.Cancel)
+                        if (MessageBox.Show("Folders permissions don't allow you to create: " + path + ". This file will not be backed up.", "File error", MessageBoxButtons.OKCancel) == DialogResult.Cancel)
                         {
                             return;
                         }
@@ -1118,15 +1107,15 @@ public sealed partial class MainForm : Form
                 }
                 // Progress is reported before the overwrite prompt, so files the user skips still
                 // count toward 100.
-                this.extractWorker.ReportProgress((100 * ++num) / this.exportList.Count);
-                if (info.Exists)
+                this.extractWorker.ReportProgress((100 * ++count) / this.exportList.Count);
+                if (target.Exists)
                 {
-                    DialogResult result4 = MessageBox.Show("The following file already exists:\n" + path + "\nConfirm overwrite ?", "File exists", MessageBoxButtons.YesNoCancel);
-                    if (result4 == DialogResult.No)
+                    DialogResult overwrite = MessageBox.Show("The following file already exists:\n" + path + "\nConfirm overwrite ?", "File exists", MessageBoxButtons.YesNoCancel);
+                    if (overwrite == DialogResult.No)
                     {
                         continue;
                     }
-                    if (result4 == DialogResult.Cancel)
+                    if (overwrite == DialogResult.Cancel)
                     {
                         return;
                     }
@@ -1152,8 +1141,7 @@ public sealed partial class MainForm : Form
                             }
                             catch (IOException exception)
                             {
-                                DialogResult result5 = MessageBox.Show("The following file can not be overwritten:\n" + path + "\nbecause: " + exception.Message + ".\nDo you wish to retry creating this file?", "Access denied", MessageBoxButtons.YesNo);
-                                if (result5 == DialogResult.Yes)
+                                if (MessageBox.Show("The following file can not be overwritten:\n" + path + "\nbecause: " + exception.Message + ".\nDo you wish to retry creating this file?", "Access denied", MessageBoxButtons.YesNo) == DialogResult.Yes)
                                 {
                                     retry = true;
                                 }
@@ -1171,17 +1159,16 @@ public sealed partial class MainForm : Form
                     }
                     else
                     {
-                        FileInfo info2 = new FileInfo(package.md());
-                        if (info2.Exists)
+                        FileInfo source = new FileInfo(package.md());
+                        if (source.Exists)
                         {
                             try
                             {
-                                info2.CopyTo(path, true);
+                                source.CopyTo(path, true);
                             }
-                            catch (IOException exception2)
+                            catch (IOException exception)
                             {
-                                DialogResult result6 = MessageBox.Show("File can not be copied: \n" + path + "\nbecause: " + exception2.Message + "!\n\nYour iPhone backup might be corrupted or another application might try to access it at the same time.\n\nDo you wish to continue anyway?", "File error", MessageBoxButtons.OKCancel);
-                                if (result6 == DialogResult.Cancel)
+                                if (MessageBox.Show("File can not be copied: \n" + path + "\nbecause: " + exception.Message + "!\n\nYour iPhone backup might be corrupted or another application might try to access it at the same time.\n\nDo you wish to continue anyway?", "File error", MessageBoxButtons.OKCancel) == DialogResult.Cancel)
                                 {
                                     return;
                                 }
@@ -1190,8 +1177,7 @@ public sealed partial class MainForm : Form
                         }
                         else
                         {
-                            DialogResult result7 = MessageBox.Show("Source file not found: \n" + info2.FullName + "\n, tried to write: \n" + path + ".\n\nYour iPhone backup might be corrupted or another application might try to access it at the same time.\n\nDo you wish to continue anyway?", "File error", MessageBoxButtons.OKCancel);
-                            if (result7 == DialogResult.Cancel)
+                            if (MessageBox.Show("Source file not found: \n" + source.FullName + "\n, tried to write: \n" + path + ".\n\nYour iPhone backup might be corrupted or another application might try to access it at the same time.\n\nDo you wish to continue anyway?", "File error", MessageBoxButtons.OKCancel) == DialogResult.Cancel)
                             {
                                 return;
                             }
@@ -1201,8 +1187,7 @@ public sealed partial class MainForm : Form
                 }
                 catch (UnauthorizedAccessException)
                 {
-                    DialogResult result8 = MessageBox.Show("You do not have permissions to modify this destination folder. Please select another one: " + path, "File error", MessageBoxButtons.OKCancel);
-                    if (result8 == DialogResult.Cancel)
+                    if (MessageBox.Show("You do not have permissions to modify this destination folder. Please select another one: " + path, "File error", MessageBoxButtons.OKCancel) == DialogResult.Cancel)
                     {
                         return;
                     }
@@ -1210,12 +1195,12 @@ public sealed partial class MainForm : Form
                 }
                 // Reached only for files that went through a write or copy branch. ShowSummary
                 // reports this count against exportList.
-                this.exportedList.Add(str);
+                this.exportedList.Add(file);
             }
         }
-        catch (Exception exception3)
+        catch (Exception exception)
         {
-            ShowError(exception3);
+            ShowError(exception);
         }
     }
 
